@@ -65,8 +65,8 @@ public class UIScript : MonoBehaviour
 
 		for (int i =0; i<activeVehicle.Length ; i++)
 		{
-			// "SelectedTruck" is a zero-based index, unlike "Vehicle" in CoinsCollecting.
-			if (i == PlayerPrefs.GetInt("SelectedTruck"))
+			// "Vehicle" is 1-based, read as in CoinsCollecting.
+			if (i == PlayerPrefs.GetInt("Vehicle") - 1)
 			{
 				activeVehicle[i].SetActive(true);
 			}
@@ -80,6 +80,7 @@ public class UIScript : MonoBehaviour
 	void Update () {
 		
 		scoreSuccess.text = PlayerPrefs.GetInt("score").ToString();
+		scoreFailed.text = PlayerPrefs.GetInt("score").ToString();
 		TotalScorSucces.text= PlayerPrefs.GetInt("totalScore").ToString();
 		TotalScorFailed.text= PlayerPrefs.GetInt("totalScore").ToString();
 
