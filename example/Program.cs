@@ -111,6 +111,13 @@ public static class Scenes {
 		Engine.Frame();
 	}
 
+	// Runs frames for that many seconds of unscaled time.
+	public static void Run(float seconds) {
+		for (float t = 0; t < seconds; t += Engine.step) {
+			Engine.Frame();
+		}
+	}
+
 	static GameObject Obj(string name, bool active = true) {
 		var obj = new GameObject(name);
 		obj.SetActive(active);
@@ -132,7 +139,7 @@ public static class Program {
 	public static void Main() {
 		Scenes.Register();
 		Application.LoadLevel(1);
-		Frames(5);
+		Scenes.Run(5);
 		var menu = Scenes.Find<MainMenuScript>();
 		Console.WriteLine("Menu: Play, More and Exit at y " + string.Join(", ", menu.buttons.Select(b => b.transform.position.y)));
 		Input.keyDown = KeyCode.Escape;
@@ -162,11 +169,5 @@ public static class Program {
 		Scenes.Drive(truck);
 		Console.WriteLine("Coins " + truck.score.text + ", rings" + truck.ringScoreText.text);
 		Console.WriteLine("Success dialog shown " + ui.dia_success.activeSelf + ": score " + ui.scoreSuccess.text + ", total " + ui.TotalScorSucces.text + ", unlocked levels " + PlayerPrefs.GetInt("unlockedLevels"));
-	}
-
-	static void Frames(float seconds) {
-		for (float t = 0; t < seconds; t += Engine.step) {
-			Engine.Frame();
-		}
 	}
 }

@@ -39,12 +39,6 @@ public class GameTests {
 		return truck;
 	}
 
-	static void Run(float seconds) {
-		for (float t = 0; t < seconds; t += Engine.step) {
-			Engine.Frame();
-		}
-	}
-
 	static GameObject Tagged(string tag) => Engine.objects.First(o => o.tag == tag);
 
 	// Puts the truck 5 before the first object of that tag and runs a frame.
@@ -67,7 +61,7 @@ public class GameTests {
 		Time.timeScale = 0;
 		AudioListener.volume = 0;
 		var menu = Load<MainMenuScript>(1);
-		Run(5);
+		Scenes.Run(5);
 		Assert.Equal("Chartboost init()\nChartboost cacheInterstitial(Default)\nUnityAds IsReady()\nUnityAds Show()\n", Said());
 		Assert.Equal((1f, 1f, 0), (Time.timeScale, AudioListener.volume, PlayerPrefs.GetInt("RateUs")));
 		Assert.Equal(new[] { 450f, 300f, 150f }, menu.buttons.Select(b => b.transform.position.y));
@@ -174,7 +168,7 @@ public class GameTests {
 		Assert.Equal(("$ 1", 1), (truck.score.text, PlayerPrefs.GetInt("score")));
 		Assert.Equal("AudioSource.Play CoinSound\n", Said());
 		Assert.True(coin.transform.position.y > 0 && coin.transform.localScale.x < 1);
-		Run(1);
+		Scenes.Run(1);
 		Assert.DoesNotContain(coin, Engine.objects);
 		Assert.Equal(1, truck.CoinScore);
 	}
@@ -214,7 +208,7 @@ public class GameTests {
 		var ui = truck.showUI;
 		Face(truck, "Coin");
 		truck.transform.rotation = Quaternion.Euler(new Vector3(0, 0, 180));
-		Run(0.1f);
+		Scenes.Run(0.1f);
 		Assert.Equal((true, 0f), (ui.dia_failed.activeSelf, Time.timeScale));
 		Assert.Equal(("1", "5"), (ui.scoreFailed.text, ui.TotalScorFailed.text));
 	}
@@ -235,9 +229,9 @@ public class GameTests {
 		Face(truck, "Active");
 		Assert.True(truck.sideCamera.activeSelf);
 		truck.transform.position = new Vector3(-50, 0, 0);
-		Run(2.9f);
+		Scenes.Run(2.9f);
 		Assert.True(truck.sideCamera.activeSelf);
-		Run(0.2f);
+		Scenes.Run(0.2f);
 		Assert.False(truck.sideCamera.activeSelf);
 		Face(truck, "Active");
 		Face(truck, "deActive");
