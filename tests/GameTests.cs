@@ -146,6 +146,10 @@ public class GameTests {
 		Assert.Equal(new[] { false, false, true }, truck.trucks.Select(v => v.activeSelf));
 		ui.BtnOk();
 		Assert.Equal((1f, false, true), (Time.timeScale, ui.objective.activeSelf, ui.controlls.activeSelf));
+		PlayerPrefs.DeleteAll();
+		truck = Load<CoinsCollecting>(3);
+		Assert.Equal(new[] { true, false, false }, truck.trucks.Select(v => v.activeSelf));
+		Assert.Equal(new[] { true, false, false }, truck.showUI.activeVehicle.Select(v => v.activeSelf));
 	}
 
 	[Fact]

@@ -34,8 +34,8 @@ public class CoinsCollecting : MonoBehaviour {
 	void Start()
 	{
 		// The "Vehicle" pref is read as a 1-based index into trucks, so value 1 activates
-		// trucks[0].
-		this.trucks [PlayerPrefs.GetInt ("Vehicle") - 1].SetActive (true);
+		// trucks[0]; before any truck is tapped it reads 1.
+		this.trucks [PlayerPrefs.GetInt ("Vehicle", 1) - 1].SetActive (true);
 		// Aim point for collected coins: top edge of the screen, 20 units in front of the camera.
 		targetPosition.y = Screen.height;
 		targetPosition.z = 20;

@@ -66,7 +66,7 @@ public class UIScript : MonoBehaviour
 		for (int i =0; i<activeVehicle.Length ; i++)
 		{
 			// "Vehicle" is 1-based, read as in CoinsCollecting.
-			if (i == PlayerPrefs.GetInt("Vehicle") - 1)
+			if (i == PlayerPrefs.GetInt("Vehicle", 1) - 1)
 			{
 				activeVehicle[i].SetActive(true);
 			}
