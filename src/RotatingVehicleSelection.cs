@@ -34,7 +34,7 @@ public class RotatingVehicleSelection : MonoBehaviour
         {
             leftbtn.SetActive(false);
             rightbtn.SetActive(true);
-            transform.rotation = Quaternion.Euler(new Vector3(0, 0, 00));
+            transform.rotation = Quaternion.Euler(new Vector3(0, 0, 0));
         }
         if (count >= 1)
         {
