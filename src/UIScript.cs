@@ -207,11 +207,11 @@ public class UIScript : MonoBehaviour
 		
 	}
 	
-	private  void DeactiveActiveAll(bool a)
+	private  void DeactiveActiveAll(bool active)
 	{
 		foreach(GameObject obj in hideAll)
 		{
-			obj.SetActive(a);
+			obj.SetActive(active);
 		}
 		
 	}
